@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class LoadScene : MonoBehaviour {
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    public void loadScene(string scene)
+    {
+        Application.LoadLevel(scene);
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class ResetOnSpace : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	    
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	    
+	}
+
+    void FixedUpdate()
+    {
+        if (Input.GetKeyDown("space"))
+            Application.LoadLevel(Application.loadedLevel);
+    }
+}
