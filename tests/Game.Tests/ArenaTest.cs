@@ -1,0 +1,25 @@
+using UnityEngine;
+
+// Runs the levels that examples/Arena builds, frame by frame.
+public abstract class ArenaTest : DeviceTest
+{
+    static ArenaTest()
+    {
+        Arena.AddLevels();
+    }
+
+    protected ArenaTest(Devices devices) : base(devices)
+    {
+    }
+
+    protected static void Load(string level)
+    {
+        Application.LoadLevel(level);
+        Engine.Step();
+    }
+
+    protected static void Step(int frames = 1)
+    {
+        for (int i = 0; i < frames; i++) Engine.Step();
+    }
+}
