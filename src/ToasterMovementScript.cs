@@ -28,9 +28,9 @@ public class ToasterMovementScript : MonoBehaviour
         float direction = 0.0f;
         ToasterState state = Toaster.Instance.getToaster();
         if (state.Left) {
-            direction = 1.0f;
-        } else if (state.Right) {
             direction = -1.0f;
+        } else if (state.Right) {
+            direction = 1.0f;
         }
 
         if (direction != 0) {
