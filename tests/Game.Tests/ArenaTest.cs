@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 // Runs the levels that examples/Arena builds, frame by frame.
@@ -22,4 +23,8 @@ public abstract class ArenaTest : DeviceTest
     {
         for (int i = 0; i < frames; i++) Engine.Step();
     }
+
+    protected static GameObject[] Tagged(string tag) => GameObject.FindGameObjectsWithTag(tag);
+
+    protected static GameObject Named(string name) => Tagged("Untagged").FirstOrDefault(o => o.name == name);
 }
