@@ -129,7 +129,7 @@ public static class Arena
         var projectilePosition = Make("ProjectilePosition", 0.8f, 0, toaster.transform);
         projectilePosition.AddComponent<SpriteRenderer>().enabled = false;
         var charged = toaster.AddComponent<ChargedAttackComponent>();
-        charged.projectileType = Projectile("Beam", 10, 0);
+        charged.projectileType = Beam();
         charged.TOTAL_TIME_TO_CHARGE_IN_SECONDS = 1;
         charged.HowManyFramesToCancelCharge = 10;
         charged.projectilePosition = projectilePosition.transform;
@@ -143,7 +143,7 @@ public static class Arena
         jump.maxJumps = 2;
         jump.frameDelay = 5;
         var attack = shoes.AddComponent<StandardAttackComponent>();
-        attack.projectileType = Projectile("Shot", 8, 1);
+        attack.projectileType = Shot();
         attack.frameCooldown = 25;
 
         var round = Make("Round", 0, 0);
@@ -165,37 +165,38 @@ public static class Arena
         round.AddComponent<ResetOnSpace>();
     }
 
-    // The Toaster's beam flies straight and dies on any trigger contact; the Shoes' shot falls and
-    // dies after its bounces.
+    // The Toaster's beam flies straight and dies on any trigger contact.
+    static GameObject Beam()
+    {
+        var beam = Projectile("Beam", 10, 0);
+        var box = beam.AddComponent<BoxCollider2D>();
+        box.isTrigger = true;
+        box.size = new Vector2(0.6f, 0.3f);
+        beam.AddComponent<DestroyOnTriggerComponent>();
+        return beam;
+    }
+
+    // The Shoes' shot falls and dies after its bounces.
+    static GameObject Shot()
+    {
+        var shot = Projectile("Shot", 8, 1);
+        shot.AddComponent<CircleCollider2D>().radius = 0.2f;
+        var bounces = shot.AddComponent<DestroyAfterMaxBouncesComponent>();
+        bounces.maxBounces = 2;
+        bounces.bounceSound = new AudioClip { name = "Bounce" };
+        shot.AddComponent<AudioSource>();
+        return shot;
+    }
+
+    // What both projectiles hold: a body, the flight script, their damage and a death animation.
     static GameObject Projectile(string name, float speed, float gravityScale)
     {
         var projectile = Prefab(name, "Projectile");
-        if (gravityScale == 0)
-        {
-            var box = projectile.AddComponent<BoxCollider2D>();
-            box.isTrigger = true;
-            box.size = new Vector2(0.6f, 0.3f);
-        }
-        else
-        {
-            projectile.AddComponent<CircleCollider2D>().radius = 0.2f;
-        }
         projectile.AddComponent<Rigidbody2D>().gravityScale = gravityScale;
         projectile.AddComponent<TestToasterProjectileScript>().speed = speed;
         projectile.AddComponent<ProjectileDamageComponent>().damage = 25;
-        if (gravityScale == 0)
-        {
-            projectile.AddComponent<DestroyOnTriggerComponent>();
-        }
-        else
-        {
-            var bounces = projectile.AddComponent<DestroyAfterMaxBouncesComponent>();
-            bounces.maxBounces = 2;
-            bounces.bounceSound = new AudioClip { name = "Bounce" };
-        }
         projectile.AddComponent<DestroyAfterDeathAnimation>().deathAnimation = new AnimationClip { name = name + "Death", length = 0.3f };
         projectile.AddComponent<Animator>();
-        if (gravityScale != 0) projectile.AddComponent<AudioSource>();
         return projectile;
     }
 
