@@ -9,12 +9,7 @@ public class ResetOnSpace : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-	    
-	}
-
-    void FixedUpdate()
-    {
         if (Input.GetKeyDown("space"))
             Application.LoadLevel(Application.loadedLevel);
-    }
+	}
 }

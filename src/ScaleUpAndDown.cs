@@ -28,7 +28,7 @@ public class ScaleUpAndDown : MonoBehaviour {
     // Update is called once per frame
     void Update()
     {
-        transform.localScale = originalScale * (minScale + scaleRange * Mathf.Sin(currentTrigAngle));
+        transform.localScale = originalScale * (minScale + scaleRange * (Mathf.Sin(currentTrigAngle) + 1) / 2);
         currentTrigAngle += scaleRate;
     }
 }

@@ -4,7 +4,7 @@ using Debug = UnityEngine.Debug;
 
 public class ShoesUpdater : MonoBehaviour {
 
-    public ShoeState shoes;
+    public ShoeState shoes = new ShoeState();
 
 	// Use this for initialization
 	void Start () {

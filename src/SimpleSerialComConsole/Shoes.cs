@@ -96,21 +96,21 @@ namespace SimpleSerialComConsole
             {
                 return new ShoeState();
             }
-            // Each check needs an exact match, so at most one flag is set; for example 4 sets
-            // RightToe, while 3 matches no check and every flag stays false.
-            if ((num == 0x01))
+            // Each bit sets one sensor independently; for example 3 (0x01 | 0x02) sets LeftToe and
+            // LeftBack.
+            if ((num & 0x01) > 0)
             {
                 t.LeftToe = true;
             }
-            if ((num == 0x02))
+            if ((num & 0x02) > 0)
             {
                 t.LeftBack = true;
             }
-            if ((num == 0x04))
+            if ((num & 0x04) > 0)
             {
                 t.RightToe = true;
             }
-            if ((num == 0x08))
+            if ((num & 0x08) > 0)
             {
                 t.RightBack = true;
             }

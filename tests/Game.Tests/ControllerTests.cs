@@ -33,13 +33,13 @@ public class ControllerTests : DeviceTest
     }
 
     [Fact]
-    public void ShoesMapExactlyOneCodeToEachSensorAndAnythingElseToNothing()
+    public void ShoesSetOneSensorABitAndNothingOnATimeoutOrABadLine()
     {
         Assert.Equal((true, false, false, false), ReadShoes("1"));
         Assert.Equal((false, true, false, false), ReadShoes("2"));
         Assert.Equal((false, false, true, false), ReadShoes("4"));
         Assert.Equal((false, false, false, true), ReadShoes("8"));
-        Assert.Equal((false, false, false, false), ReadShoes("5"));
+        Assert.Equal((true, false, true, false), ReadShoes("5"));
         Assert.Equal((false, false, false, false), ReadShoes("toe"));
         Assert.Equal((false, false, false, false), ReadShoes(null));
     }

@@ -175,6 +175,7 @@ public class RoundTests : ArenaTest
         var scale = title.localScale.x;
         Step(1);
         Assert.NotEqual(scale, title.localScale.x);
+        for (int i = 0; i < 100; i++, Step(1)) Assert.InRange(title.localScale.x, 0.89f, 1.11f);
         Load("TestScene");
         Assert.True(Arena.gameOverPanel.activeSelf);
         Step(1);
