@@ -14,7 +14,7 @@ namespace SimpleSerialComConsole
     /// </summary>
     public class Shoes
     {
-        private ShoeState _prevToasterState;
+        private ShoeState _prevShoeState;
             
 
         private SerialPort _port;
@@ -30,7 +30,7 @@ namespace SimpleSerialComConsole
             _port = new SerialPort("COM4", 9600);
             _port.ReadTimeout = 1;
             _port.WriteTimeout = 1;
-            _prevToasterState = new ShoeState();
+            _prevShoeState = new ShoeState();
             _port.Open();
         }
 
