@@ -44,19 +44,17 @@ public class ShoesJumpComponent : MonoBehaviour {
 
     void FixedUpdate()
     {
-        var inputhandler = shoesUpdater;
-
         if (mJumpCounter.jumps < maxJumps)
         {
-            if (inputhandler.shoes.LeftToe || inputhandler.shoes.RightToe)
+            if (shoesUpdater.shoes.LeftToe || shoesUpdater.shoes.RightToe)
             {
                 if (framesSinceLastInput >= frameDelay)
                 {
                     mRigidBody.velocity = new Vector2(0, 0);
 
-                    var jumpDirection = new Vector2(inputhandler.shoes.LeftToe ? -66.6666f : 66.6666f, 200);
+                    var jumpDirection = new Vector2(shoesUpdater.shoes.LeftToe ? -66.6666f : 66.6666f, 200);
 
-                    mCharacterFacingComponent.setFacingRight(inputhandler.shoes.LeftToe ? false : true);
+                    mCharacterFacingComponent.setFacingRight(shoesUpdater.shoes.LeftToe ? false : true);
 
                     jumpDirection.Normalize();
                     jumpDirection *= jumpForce;
@@ -77,13 +75,13 @@ public class ShoesJumpComponent : MonoBehaviour {
         }
         else
         {
-            if (inputhandler.shoes.LeftToe || inputhandler.shoes.RightToe)
+            if (shoesUpdater.shoes.LeftToe || shoesUpdater.shoes.RightToe)
             {
                 if (framesSinceLastInput >= frameDelay)
                 {
-                    mCharacterFacingComponent.setFacingRight(inputhandler.shoes.LeftToe ? false : true);
+                    mCharacterFacingComponent.setFacingRight(shoesUpdater.shoes.LeftToe ? false : true);
                     mRigidBody.velocity = new Vector2(
-                        Mathf.Abs(mRigidBody.velocity.x) * (inputhandler.shoes.LeftToe ? -1 : 1),
+                        Mathf.Abs(mRigidBody.velocity.x) * (shoesUpdater.shoes.LeftToe ? -1 : 1),
                         mRigidBody.velocity.y
                     );
                     framesSinceLastInput = 0;

@@ -39,15 +39,13 @@ public class StandardAttackComponent : MonoBehaviour
 
     void FixedUpdate()
     {
-        var inputhandler = shoesUpdater;
-
         if (framesSinceLastAttack >= frameCooldown)
         {
-            if (inputhandler.shoes.LeftBack || inputhandler.shoes.RightBack)
+            if (shoesUpdater.shoes.LeftBack || shoesUpdater.shoes.RightBack)
             {
                 var projectile = Instantiate(projectileType, this.transform.position, this.transform.rotation) as GameObject;
                 var projectileActual = projectile.GetComponent<TestToasterProjectileScript>();
-                projectileActual.onFire(new Vector2(inputhandler.shoes.RightBack ? 1 : -1, 0));
+                projectileActual.onFire(new Vector2(shoesUpdater.shoes.RightBack ? 1 : -1, 0));
                 Physics2D.IgnoreCollision(this.collider2D, projectile.collider2D);
                 mAnimator.SetTrigger("shoot");
                 framesSinceLastAttack = 0;
